@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public partial class SpikeDeath : MonoBehaviour
+{
+    private void Awake()
+    {
+        if(instance == null)
+        {
+            // Other hazards reach the respawn state through this first instance only.
+            instance = this;
+        }
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if(collision.CompareTag("Player"))
+        {
+            popSound.Play();
+            player.transform.position = respawnPoint.transform.position;
+        }
+    }
+}
