@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class Checkpoint : MonoBehaviour
 {
+    BoxCollider2D CheckpointCollider2D;
 
     private void Awake()
     {

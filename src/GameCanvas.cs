@@ -4,6 +4,12 @@ using UnityEngine.UI;
 
 public partial class GameCanvas : MonoBehaviour
 {
+    public GameObject gameCanvas, optionsMenu;
+    public Slider volSlider;
+    bool gamePaused;
+    AudioSource[] audioSources;
+    Animator[] animators;
+
     private void Awake()
     {
         // Cached once, so sources and animators spawned later are not paused.

@@ -3,6 +3,8 @@ using UnityEngine.SceneManagement;
 
 public partial class GameManager : MonoBehaviour
 {
+    public static GameManager instance;
+
     public void Awake()
     {
         // First instance wins; later copies stay alive but are never reachable through instance.

@@ -2,6 +2,12 @@ using UnityEngine;
 
 public partial class MovingPlatform : MonoBehaviour
 {
+    public Transform posA, posB;
+    public float speed;
+    PlayerMovement playermovement;
+    Rigidbody2D rb;
+    Vector3 targetPos, moveDirection;
+
     private void Awake()
     {
         playermovement = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerMovement>();

@@ -2,6 +2,10 @@ using UnityEngine;
 
 public partial class Parallax : MonoBehaviour
 {
+    public float parallaxEffect;
+    float startPos;
+    GameObject cam;
+
     // Start is called before the first frame update
     void Start()
     {

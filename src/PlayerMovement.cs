@@ -3,6 +3,13 @@ using UnityEngine.SceneManagement;
 
 public partial class PlayerMovement : MonoBehaviour
 {
+    public Animator animator;
+    public AudioSource slimeMove, slimeJump;
+    public Vector3 rayOffset;
+    public LayerMask groundLayer;
+    Rigidbody2D playerRB;
+    float moveInput, jumpTimer;
+    bool onGround, isMoving;
     float rayLength = .6f;
     bool isFacingRight = true;
     float walkSpeed = 10f;

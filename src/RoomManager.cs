@@ -2,6 +2,8 @@ using UnityEngine;
 
 public partial class RoomManager : MonoBehaviour
 {
+    public GameObject virCam;
+
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // Ignores the player's trigger colliders so only its body switches cameras.

@@ -2,6 +2,10 @@ using UnityEngine;
 
 public partial class SpikeDeath : MonoBehaviour
 {
+    public static SpikeDeath instance;
+    public AudioSource popSound;
+    public GameObject player, respawnPoint;
+
     private void Awake()
     {
         if(instance == null)
