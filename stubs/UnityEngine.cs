@@ -221,7 +221,7 @@ public struct Vector3
 
     public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 
-    public Vector3 normalized => magnitude > 1e-5f ? new Vector3(x / magnitude, y / magnitude, z / magnitude) : new Vector3();
+    public Vector3 normalized => magnitude is float length && length > 1e-5f ? new Vector3(x / length, y / length, z / length) : new Vector3();
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
