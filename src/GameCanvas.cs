@@ -85,6 +85,7 @@ public partial class GameCanvas : MonoBehaviour
     /// </summary>
     public void ButtonMainMenu()
     {
+        Time.timeScale = 1;
         // Switch to the previous scene in the build settings
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 1);
     }

@@ -95,8 +95,8 @@ public class JobTests
     [Fact]
     public void MainMenuButtonLoadsTheSceneBefore()
     {
-        Play("PauseCanvas.ButtonMainMenu");
-        Assert.Equal(0, Scene);
+        Play("Escape", "PauseCanvas.ButtonMainMenu");
+        Assert.Equal((0, 1f), (Scene, Time.timeScale));
     }
 
     [Fact]
