@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Checkpoint : MonoBehaviour
+public class Checkpoint : MonoBehaviour
 {
     BoxCollider2D CheckpointCollider2D;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public partial class GameCanvas : MonoBehaviour
+public class GameCanvas : MonoBehaviour
 {
     public GameObject gameCanvas, optionsMenu;
     public Slider volSlider;

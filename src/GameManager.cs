@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public partial class GameManager : MonoBehaviour
+public class GameManager : MonoBehaviour
 {
     public static GameManager instance;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class MovingPlatform : MonoBehaviour
+public class MovingPlatform : MonoBehaviour
 {
     public Transform posA, posB;
     public float speed;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Parallax : MonoBehaviour
+public class Parallax : MonoBehaviour
 {
     public float parallaxEffect;
     float startPos;

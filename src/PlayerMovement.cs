@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public partial class PlayerMovement : MonoBehaviour
+public class PlayerMovement : MonoBehaviour
 {
     public Animator animator;
     public AudioSource slimeMove, slimeJump;

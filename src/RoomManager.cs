@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class RoomManager : MonoBehaviour
+public class RoomManager : MonoBehaviour
 {
     public GameObject virCam;
 

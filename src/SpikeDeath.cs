@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class SpikeDeath : MonoBehaviour
+public class SpikeDeath : MonoBehaviour
 {
     public static SpikeDeath instance;
     public AudioSource popSound;
